@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class EventKey : MonoBehaviour
+{
+    [SerializeField] private KeyAndEvents[] keysAndEvents = default;
+
+    private void Update()
+    {
+            foreach (var keyAndEvent in keysAndEvents)
+            {
+                if (Input.GetKeyDown(keyAndEvent.Key))
+                {
+                    keyAndEvent.OnKeyIsPressed.TryInvoke();
+                }
+                if (Input.GetKey(keyAndEvent.Key))
+                {
+                    keyAndEvent.OnContinuousKeyIsPressed.TryInvoke();
+                }
+            }
+    }
+
+    public void IsEnabled(int enabled)
+    {
+        enabled = enabled == 0 ? 0 : 1;
+        this.enabled = (enabled == 1);
+    }
+
+}

@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using NaughtyAttributes;
+using UnityEngine;
+
+public class TriggerBox2D : Trigger2D
+{
+    [SerializeField] Vector3 _center = default;
+
+    [SerializeField] Vector3 _size = default;
+
+    [Space, SerializeField] bool _debug = default;
+
+    [SerializeField] Color _debugColor = default;
+
+    public List<GameObject> TriggeredObjects { get; private set; } = new List<GameObject>();
+
+    public Bounds _bounds { get; private set; }
+
+    void Reset()
+    {
+        _collider = GetComponent<BoxCollider2D>();
+
+        _bounds = _collider.bounds;
+        _center = _bounds.center;
+        _size = _bounds.size;
+
+        _collider.isTrigger = true;
+    }
+
+    void OnTriggerEnter2D(Collider2D collision)
+    {
+        TriggeredObjects.Add(collision.gameObject);
+
+        OnEnter.TryInvoke();
+    }
+
+    void OnTriggerStay2D(Collider2D collision)
+    {
+        OnStay.TryInvoke();
+    }
+
+    void OnTriggerExit2D(Collider2D collision)
+    {
+        TriggeredObjects.Clear();
+
+        OnExit.TryInvoke();
+    }
+
+    void OnDrawGizmos()
+    {
+        if (_debug)
+        {
+            Color originalColor = Gizmos.color;
+
+            Gizmos.color = _debugColor;
+            Gizmos.DrawWireCube(_center, _size);
+
+            Gizmos.color = originalColor;
+        }
+    }
+}
