@@ -54,6 +54,7 @@ public class CharacterController : MonoBehaviour
                 rigidbody2D.AddForce(new Vector2(0, jumpForce));
 
                 _isJumping = true;
+                groundCheck.TriggeredObjects.Clear();
 
                 animator.SetBool("Crouch", false);
                 animator.SetBool("Walk", false);
