@@ -92,8 +92,10 @@ public class FadeManager : MonoBehaviour
                 image.gameObject.SetActive(true);
             }
 
+            beforeIn.TryInvoke();
+
             StopAllCoroutines();
-            StartCoroutine(Fading(fadeTime, null, null));
+            StartCoroutine(Fading(fadeTime, null, () => afterIn.TryInvoke()));
         }
     }
 
@@ -111,9 +113,10 @@ public class FadeManager : MonoBehaviour
             }
 
             beforeFade?.Invoke();
+            beforeIn.TryInvoke();
 
             StopAllCoroutines();
-            StartCoroutine(Fading(fadeTime, null, null));
+            StartCoroutine(Fading(fadeTime, null, () => afterIn.TryInvoke()));
         }
     }
 
@@ -131,9 +134,10 @@ public class FadeManager : MonoBehaviour
             }
 
             beforeFade?.Invoke();
+            beforeIn.TryInvoke();
 
             StopAllCoroutines();
-            StartCoroutine(Fading(fadeTime, afterFade, null));
+            StartCoroutine(Fading(fadeTime, afterFade, () => afterIn.TryInvoke()));
         }
     }
 
@@ -145,10 +149,13 @@ public class FadeManager : MonoBehaviour
 
             state = FadeState.Out;
 
+            beforeOut.TryInvoke();
+
             StopAllCoroutines();
             StartCoroutine(Fading(fadeTime, null, () => 
             {
                 image.gameObject.SetActive(false);
+                afterOut.TryInvoke();
             }));
         }
     }
@@ -162,11 +169,13 @@ public class FadeManager : MonoBehaviour
             state = FadeState.Out;
 
             beforeFade?.Invoke();
+            beforeOut.TryInvoke();
 
             StopAllCoroutines();
             StartCoroutine(Fading(fadeTime, null, () =>
             {
                 image.gameObject.SetActive(false);
+                afterOut.TryInvoke();
             }));
         }
     }
@@ -180,11 +189,13 @@ public class FadeManager : MonoBehaviour
             state = FadeState.Out;
 
             beforeFade?.Invoke();
+            beforeOut.TryInvoke();
 
             StopAllCoroutines();
             StartCoroutine(Fading(fadeTime, afterFade, () =>
             {
                 image.gameObject.SetActive(false);
+                afterOut.TryInvoke();
             }));
         }
     }
