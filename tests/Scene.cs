@@ -1,5 +1,6 @@
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -9,6 +10,16 @@ using Xunit;
 // Builds objects as a scene does: serialized fields are set before Awake.
 static class Scene
 {
+    public static string log;
+
+    // An event that writes its text to the log.
+    public static UnityEvent Logs(string text)
+    {
+        var unityEvent = new UnityEvent();
+        unityEvent.AddListener(() => log += text + " ");
+        return unityEvent;
+    }
+
     public static void New()
     {
         SceneManager.LoadScene("Test");

@@ -4,19 +4,11 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityEngine.Video;
 using Xunit;
+using static Scene;
 
 // Jobs 12-16: scene flow.
 public class SceneFlowTests
 {
-    private static string log;
-
-    private static UnityEvent Logs(string text)
-    {
-        var unityEvent = new UnityEvent();
-        unityEvent.AddListener(() => log += text + " ");
-        return unityEvent;
-    }
-
     private static bool Quits(System.Action quit)
     {
         var quitting = false;
