@@ -102,7 +102,6 @@ namespace UnityEngine
         public static void Quit() => quitting?.Invoke();
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute
     {
     }
