@@ -133,7 +133,7 @@ public static class Program
                 player.SendMessage("OnCollisionEnter2D", new Collision2D(other.gameObject));
                 return;
             }
-            if (other.gameObject.name == "Trigger Event" && gateEntered != other.gameObject)
+            if (other.isTrigger && other.gameObject.name == "Trigger Event" && gateEntered != other.gameObject)
             {
                 gateEntered = other.gameObject;
                 other.gameObject.SendMessage("OnTriggerEnter2D", collider);

@@ -36,18 +36,35 @@ public class CharacterController : MonoBehaviour
 
     private bool cancelCrouch = false;
 
+    // Key presses seen in Update, kept for the next physics step.
+    private bool _jumpPressed = false;
+    private bool _crouchPressed = false;
+
     private void Reset()
     {
         rigidbody2D = GetComponent<Rigidbody2D>();
         animator = GetComponent<Animator>();
     }
 
+    private void Update()
+    {
+        if (Time.timeScale == 0f)
+            return;
+
+        if (Input.GetKeyDown(KeyCode.W))
+            _jumpPressed = true;
+        if (Input.GetKeyDown(KeyCode.S))
+            _crouchPressed = true;
+    }
+
     private void FixedUpdate()
     {
         var movingSpeed = baseSpeed;
 
-        if (Input.GetKeyDown(KeyCode.W))
+        if (_jumpPressed)
         {
+            _jumpPressed = false;
+
             if (_isJumping == false)
             {
                 rigidbody2D.velocity = rigidbody2D.velocity.With(y: 0f);
@@ -63,8 +80,10 @@ public class CharacterController : MonoBehaviour
                 Debug.Log("Pulou");
             }
         }
-        if (Input.GetKeyDown(KeyCode.S))
+        if (_crouchPressed)
         {
+            _crouchPressed = false;
+
             if (_isCrouching == false && _isJumping == false)
             {
                 _isCrouching = true;

@@ -64,7 +64,7 @@ public class FadeManager : MonoBehaviour
 
             while (image.color.a != alphaTarget)
             {
-                image.color = image.color.With(a: Mathf.Lerp(initialAlpha, alphaTarget, time / fadeTime));
+                image.color = image.color.With(a: Mathf.Lerp(initialAlpha, alphaTarget, fadeTime > 0f ? time / fadeTime : 1f));
 
                 time += Time.deltaTime;
                 if (time > fadeTime) time = fadeTime;

@@ -49,6 +49,7 @@ public class ObstacleGenerator : MonoBehaviour
         gate.transform.position = gate.transform.position.With(x: lastFloorTransform.transform.position.x + 8f, y: 0, z: 0);
         var collider = gate.AddComponent<BoxCollider2D>();
         collider.size = new Vector2(1, 9);
+        collider.isTrigger = true;
         var trigger = gate.AddComponent<TriggerBox2D>();
 
         trigger.OnEnter.AddListener(() =>

@@ -21,6 +21,19 @@ namespace UnityEngine
         internal static KeyCode[] held = new KeyCode[0];
         internal static KeyCode[] heldBefore = new KeyCode[0];
         internal static int frame;
+        internal static double fixedElapsed;
+        private static float frameTime = 0.02f;
+
+        // The real time a frame takes, by default one physics step; setting it counts physics steps afresh from now.
+        public static float FrameTime
+        {
+            get => frameTime;
+            set
+            {
+                frameTime = value;
+                fixedElapsed = Time.elapsed;
+            }
+        }
 
         // One frame with those keys held.
         public static void Step(params KeyCode[] keys)
@@ -28,11 +41,12 @@ namespace UnityEngine
             heldBefore = held;
             held = keys;
             frame++;
-            Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
+            Time.deltaTime = FrameTime * Time.timeScale;
             Time.elapsed += Time.deltaTime;
 
             Call("Start");
-            if (Time.timeScale != 0f)
+            // A physics step for each fixedDeltaTime of scaled time passed: none in some frames when frames are shorter.
+            for (; fixedElapsed + Time.fixedDeltaTime <= Time.elapsed; fixedElapsed += Time.fixedDeltaTime)
             {
                 Call("FixedUpdate");
                 foreach (var body in Object.FindObjectsOfType<Rigidbody2D>())

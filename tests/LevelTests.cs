@@ -43,10 +43,17 @@ public class LevelTests
         return block.AddComponent<BoxCollider2D>();
     }
 
+    // A key pressed for one frame: Update sees it and the next physics step takes it.
+    private static void Press(KeyCode key)
+    {
+        Engine.Step(key);
+        Engine.Step();
+    }
+
     private static void Jump(Dog dog)
     {
         dog.body.velocity = default;
-        Engine.Step(KeyCode.W);
+        Press(KeyCode.W);
     }
 
     [Fact]
@@ -67,7 +74,7 @@ public class LevelTests
         Engine.Step();
         Jump(dog);
         Assert.Equal(0f, dog.body.velocity.y);
-        Engine.Step(KeyCode.S);
+        Press(KeyCode.S);
         Assert.False(dog.animator.GetBool("Crouch"));
         Assert.True(dog.collider.enabled);
 
@@ -81,6 +88,15 @@ public class LevelTests
         Assert.True(dog.animator.GetBool("Walk"));
         Jump(dog);
         Assert.Equal(500f * 0.02f, dog.body.velocity.y);
+
+        // Frames twice as fast as physics steps: a press in a frame without one still jumps at the next.
+        dog.groundCheck.gameObject.SendMessage("OnTriggerEnter2D", ground);
+        Engine.Step();
+        Engine.FrameTime = 0.01f;
+        dog.body.velocity = default;
+        Engine.Step(KeyCode.W);
+        Engine.Step();
+        Assert.Equal(500f * 0.02f, dog.body.velocity.y);
     }
 
     [Fact]
@@ -89,7 +105,7 @@ public class LevelTests
         Scene.New();
         var dog = new Dog();
         Engine.Step();
-        Engine.Step(KeyCode.S);
+        Press(KeyCode.S);
         Assert.False(dog.collider.enabled);
         Assert.True(dog.animator.GetBool("Crouch"));
         Assert.Equal(250f * 0.5f * 0.02f, dog.body.velocity.x);
@@ -100,7 +116,7 @@ public class LevelTests
         Assert.False(dog.animator.GetBool("Crouch"));
         Assert.Equal(250f * 0.02f, dog.body.velocity.x);
 
-        Engine.Step(KeyCode.S);
+        Press(KeyCode.S);
         var ceiling = Block("Ceil");
         dog.ceilingCheck.gameObject.SendMessage("OnTriggerEnter2D", ceiling);
         Scene.Steps(60);
@@ -192,6 +208,7 @@ public class LevelTests
         var gate = Built("Trigger Event").Single();
         Assert.Equal(new Vector3(46.4f, 0f, 0f), gate.transform.position);
         Assert.Equal(new Vector2(1f, 9f), gate.GetComponent<BoxCollider2D>().size);
+        Assert.True(gate.GetComponent<BoxCollider2D>().isTrigger);
 
         gate.SendMessage("OnTriggerEnter2D", new Dog().collider);
         Scene.Steps(2);

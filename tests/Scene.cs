@@ -24,6 +24,7 @@ static class Scene
     {
         SceneManager.LoadScene("Test");
         Time.timeScale = 1f;
+        Engine.FrameTime = Time.fixedDeltaTime;
     }
 
     public static T Add<T>(GameObject gameObject, params (string field, object value)[] fields) where T : Component

@@ -110,6 +110,11 @@ public class SceneFlowTests
         Assert.Equal(0f, image.color.a);
         Assert.False(image.gameObject.activeSelf);
         Assert.Equal("beforeIn manager-beforeIn afterIn manager-afterIn beforeOut manager-beforeOut afterOut manager-afterOut ", log);
+
+        fade.In(0f);
+        Engine.Step();
+        Assert.Equal(1f, image.color.a);
+        Assert.Equal(FadeState.None, manager.State);
     }
 
     [Fact]
