@@ -93,9 +93,7 @@ public class LevelTests
         dog.groundCheck.gameObject.SendMessage("OnTriggerEnter2D", ground);
         Engine.Step();
         Engine.FrameTime = 0.01f;
-        dog.body.velocity = default;
-        Engine.Step(KeyCode.W);
-        Engine.Step();
+        Jump(dog);
         Assert.Equal(500f * 0.02f, dog.body.velocity.y);
     }
 
