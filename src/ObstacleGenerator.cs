@@ -28,7 +28,7 @@ public class ObstacleGenerator : MonoBehaviour
         {
             try
             {
-                var newObstacle = Instantiate(_obstacles[Random.Range(0, _obstacles.Length)], new Vector3((19.2f) + i * _distanceBetweenObstacles, -0.14f, 0), Quaternion.identity);
+                Instantiate(_obstacles[Random.Range(0, _obstacles.Length)], new Vector3(19.2f + i * _distanceBetweenObstacles, -0.14f, 0), Quaternion.identity);
             }
             catch (System.Exception ex)
             {
@@ -41,12 +41,11 @@ public class ObstacleGenerator : MonoBehaviour
 
         for (int i = 0; i < quantityFloorNeeded; i++)
         {
-            var transform = Instantiate(_ground, new Vector3(19.2f * i, 0, 0), Quaternion.identity).transform;
-            lastFloorTransform = transform;
+            lastFloorTransform = Instantiate(_ground, new Vector3(19.2f * i, 0, 0), Quaternion.identity).transform;
         }
 
         var gate = new GameObject("Trigger Event");
-        gate.transform.position = gate.transform.position.With(x: lastFloorTransform.transform.position.x + 8f, y: 0, z: 0);
+        gate.transform.position = gate.transform.position.With(x: lastFloorTransform.position.x + 8f, y: 0, z: 0);
         var collider = gate.AddComponent<BoxCollider2D>();
         collider.size = new Vector2(1, 9);
         collider.isTrigger = true;
