@@ -6,23 +6,22 @@ public class EventKey : MonoBehaviour
 
     private void Update()
     {
-            foreach (var keyAndEvent in keysAndEvents)
+        foreach (var keyAndEvent in keysAndEvents)
+        {
+            if (Input.GetKeyDown(keyAndEvent.Key))
             {
-                if (Input.GetKeyDown(keyAndEvent.Key))
-                {
-                    keyAndEvent.OnKeyIsPressed.TryInvoke();
-                }
-                if (Input.GetKey(keyAndEvent.Key))
-                {
-                    keyAndEvent.OnContinuousKeyIsPressed.TryInvoke();
-                }
+                keyAndEvent.OnKeyIsPressed.TryInvoke();
             }
+            if (Input.GetKey(keyAndEvent.Key))
+            {
+                keyAndEvent.OnContinuousKeyIsPressed.TryInvoke();
+            }
+        }
     }
 
     public void IsEnabled(int enabled)
     {
-        enabled = enabled == 0 ? 0 : 1;
-        this.enabled = (enabled == 1);
+        this.enabled = enabled != 0;
     }
 
 }
