@@ -2,18 +2,18 @@ using UnityEngine;
 
 public class TutorialKeys : MonoBehaviour
 {
-    static bool enabled = true;
+    static bool isFirstTime = true;
 
     public void SetActive (bool active)
     {
-        Debug.Log(active && enabled);
-        gameObject.SetActive(active && enabled);
+        Debug.Log(active && isFirstTime);
+        gameObject.SetActive(active && isFirstTime);
 
-        if (active && enabled)
+        if (active && isFirstTime)
         {
             PauseManager.Instance.Pause();
         }
 
-        enabled = false;
+        isFirstTime = false;
     }
 }
