@@ -14,15 +14,15 @@ public class TriggerBox2D : Trigger2D
 
     public List<GameObject> TriggeredObjects { get; private set; } = new List<GameObject>();
 
-    public Bounds _bounds { get; private set; }
+    public Bounds Bounds { get; private set; }
 
     void Reset()
     {
         _collider = GetComponent<BoxCollider2D>();
 
-        _bounds = _collider.bounds;
-        _center = _bounds.center;
-        _size = _bounds.size;
+        Bounds = _collider.bounds;
+        _center = Bounds.center;
+        _size = Bounds.size;
 
         _collider.isTrigger = true;
     }

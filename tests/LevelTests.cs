@@ -146,7 +146,7 @@ public class LevelTests
         collider.size = new Vector2(2f, 3f);
         var trigger = box.AddComponent<TriggerBox2D>();
         box.SendMessage("Reset");
-        Assert.Equal(new Bounds(new Vector3(1f, 2f, 0f), new Vector3(2f, 3f, 0f)), trigger._bounds);
+        Assert.Equal(new Bounds(new Vector3(1f, 2f, 0f), new Vector3(2f, 3f, 0f)), trigger.Bounds);
         Assert.True(collider.isTrigger);
 
         var fired = "";
