@@ -3,7 +3,7 @@ using UnityEngine.Events;
 using Xunit;
 using static Scene;
 
-// Jobs 17-19: pause, key events and the helpers.
+// Pause, key events and the helpers.
 public class InputTests
 {
     [Fact]

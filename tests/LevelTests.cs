@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6-11: the level.
+// The level.
 public class LevelTests
 {
     // The dog as the level scene builds it, its ground and ceiling checks as children.

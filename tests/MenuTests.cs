@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-5: the menu cutscene.
+// The menu cutscene.
 public class MenuTests
 {
     private static ChangeSceneMenu Menu()

@@ -6,7 +6,7 @@ using UnityEngine.Video;
 using Xunit;
 using static Scene;
 
-// Jobs 12-16: scene flow.
+// Scene flow.
 public class SceneFlowTests
 {
     private static bool Quits(System.Action quit)
